@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the renderer for a box object.
+/// </summary>
+public class Box : MonoBehaviour
+{
+      public SpriteRenderer render;
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback with no arguments, used for popup and ad completions.
+/// </summary>
+public delegate void Event();

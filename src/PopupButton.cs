@@ -1,0 +1,55 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class PopupButton : MonoBehaviour
+{
+	public static PopupButton main;
+
+	public Text textWinScore;
+	public Text testBestScore;
+	public Text textSerialMap;
+	public Image[] imgStars;
+
+	void OnEnable()
+	{
+		main = this;
+	}
+
+	public void GotoMap()
+	{
+		PopupController.Escape();
+		SceneManager.LoadScene ("MapChoose" + Controller.themesName);
+	}
+
+	public void Next()
+	{
+		Controller.main.SoundButton();
+
+		GameObjectBundle.map = Map.GetMap("Maps/map" + ++MapController.serialMap);
+
+        GameController.main.StartCoroutine(WaitToNextScene());
+	}
+
+	private void Destroy()
+	{
+		Destroy (gameObject);
+	}
+
+    IEnumerator WaitToNextScene()
+    {
+		PopupController.ActivePopupShowNextTarget();
+		PopupController.ClearStack();
+
+        yield return new WaitForSeconds(2f);
+
+		if(GameObjectBundle.map == null)
+		{
+			SceneManager.LoadScene ("MapChoose" + Controller.themesName);
+		} else
+			SceneManager.LoadScene ("Gameplay");
+
+		PopupController.Escape ();
+    }
+}

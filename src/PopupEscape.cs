@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PopupEscape : EscapeController
+{
+    void Awake()
+    {
+    }
+
+    void ESC()
+    {
+        Destroy(gameObject);
+    }
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds a single value, nature.
+/// </summary>
+public enum SpotType
+{
+    nature,
+}
