@@ -72,7 +72,7 @@ public class LineMap : MonoBehaviour
 
     {
 
-
+        DrawLine();
 
     }
 

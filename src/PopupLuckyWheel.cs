@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-public delegate void SendLuckyResult(byte result);
-
 public class PopupLuckyWheel : MonoBehaviour
 {
     public LuckyWheel luckyWheel;
