@@ -207,7 +207,7 @@ public class Ads : MonoBehaviour
     {
         // On false no action is stored and onIntersClose never runs, so the caller has to continue
         // by itself.
-        if (Polymer.PolyBaseApi.isInterstitialReady(idInter))
+        if (ableAds && Polymer.PolyBaseApi.isInterstitialReady(idInter))
         {
             Polymer.PolyBaseApi.showInterstitialAd(idInter);
             onInterstitialClose = onIntersClose;
@@ -317,7 +317,8 @@ public class Ads : MonoBehaviour
 
     public void DisableAds()
     {
-
+        ableAds = false;
+        PolyBaseApi.removeBanner(idBanner);
     } 
 
     /// <summary>

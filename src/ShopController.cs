@@ -44,7 +44,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-3))
                 {
                     DataController.main.item1 += 3;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(true, false, false, false);
                     Analitics.SendEvent("Buy_item_boom_x3");
                 }
                 break;
@@ -52,7 +52,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-5))
                 {
                     DataController.main.item1 += 7;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(true, false, false, false);
                     Analitics.SendEvent("Buy_item_boom_x7");
                 }
                 break;
@@ -60,7 +60,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-9))
                 {
                     DataController.main.item1 += 19;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(true, false, false, false);
                     Analitics.SendEvent("Buy_item_boom_x19");
                 }
                 break;
@@ -76,7 +76,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-3))
                 {
                     DataController.main.item2 += 3;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(false, true, false, false);
                     Analitics.SendEvent("Buy_item_bolt_x3");
                 }
                 break;
@@ -84,7 +84,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-5))
                 {
                     DataController.main.item2 += 7;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(false, true, false, false);
                     Analitics.SendEvent("Buy_item_bolt_x7");
                 }
                 break;
@@ -92,7 +92,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-9))
                 {
                     DataController.main.item2 += 19;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(false, true, false, false);
                     Analitics.SendEvent("Buy_item_bolt_x19");
                 }
                 break;
@@ -108,7 +108,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-3))
                 {
                     DataController.main.item3 += 5;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(false, false, true, false);
                     Analitics.SendEvent("Buy_item_cut_x5");
                 }
                 break;
@@ -116,7 +116,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-5))
                 {
                     DataController.main.item3 += 13;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(false, false, true, false);
                     Analitics.SendEvent("Buy_item_cut_x13");
                 }
                 break;
@@ -124,7 +124,7 @@ public class ShopController : MonoBehaviour
                 if (DataController.main.UpdateDiamond(-9))
                 {
                     DataController.main.item3 += 29;
-                    DataController.main.SaveSupportItem(false, false, false, true);
+                    DataController.main.SaveSupportItem(false, false, true, false);
                     Analitics.SendEvent("Buy_item_cut_x29");
                 }
                 break;
