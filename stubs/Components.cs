@@ -34,6 +34,13 @@ namespace UnityEngine
             Engine.Sync(gameObject);
         }
 
+        public int childCount { get { return children.Count; } }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             Vector3 angles = localRotation.eulerAngles;

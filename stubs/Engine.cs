@@ -593,7 +593,7 @@ namespace UnityEngine
             {
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0)
+                    if (!field.IsDefined(typeof(NonSerializedAttribute), false))
                     {
                         field.SetValue(copy, Remap(field.GetValue(source), map));
                     }
