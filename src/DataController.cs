@@ -9,7 +9,7 @@ public class DataController : MonoBehaviour
 {
     public static DataController main;
 
-    public const int maxLive = 5;
+    const int maxLive = 5;
 
     public int live;
 
