@@ -98,7 +98,7 @@ public static class Scenes
             Shop(popups, "ShopSp3", purchaser),
             Shop(popups, "ShopSp4", purchaser),
             ThemesChoose(popups),
-            Win(popups),
+            Popup<PopupButton>(popups, "Win").gameObject,
             ShowTarget(popups, "ShowNextTarget", targetIcon),
             ShowTarget(popups, "ShowTarget", targetIcon),
             Popup<PopupQuitLevel>(popups, "QuitLevel").gameObject,
@@ -114,6 +114,7 @@ public static class Scenes
     static void Home()
     {
         Add<Camera>("Main Camera");
+        Add<Button>("Play").onClick.AddListener(Controller.OpenChooseScene);
         var rate = Add<Rate>("Rate");
         rate.RateBtn = Add<Button>("RateButton", rate);
         rate.starTxt = Add<Text>("StarText", rate);
@@ -160,7 +161,6 @@ public static class Scenes
         map.textNumberFreeSpin = Add<Text>("Number", map.numberFreeSpin.transform);
         map.slidersTransform = new[] { camera.transform };
         map.reverse = true;
-        map.min = 0;
         map.max = 20;
         map.limitMap = (short)Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Maps"), "map*.json").Length;
     }
@@ -240,9 +240,6 @@ public static class Scenes
     static GameObject OutOfMove(PopupController controller)
     {
         var outOfMove = Popup<PopupOutOfMove>(controller, "OutOfMove");
-        outOfMove.textContent = Add<Text>("Content", outOfMove);
-        outOfMove.textNumberWatchVideo = Add<Text>("NumberWatchVideo", outOfMove);
-        outOfMove.textNumberUserDiamond = Add<Text>("NumberUserDiamond", outOfMove);
         outOfMove.textCountDown = Add<Text>("CountDown", outOfMove);
         return outOfMove.gameObject;
     }
@@ -253,16 +250,6 @@ public static class Scenes
         choose.escape = choose.gameObject.AddComponent<EscapeController>();
         choose.themesPrefabs = themes.Select(t => Engine.Prefab(new GameObject("Theme" + t))).ToArray();
         return choose.gameObject;
-    }
-
-    static GameObject Win(PopupController controller)
-    {
-        var win = Popup<PopupButton>(controller, "Win");
-        win.textWinScore = Add<Text>("WinScore", win);
-        win.testBestScore = Add<Text>("BestScore", win);
-        win.textSerialMap = Add<Text>("SerialMap", win);
-        win.imgStars = new[] { Add<Image>("Star1", win), Add<Image>("Star2", win), Add<Image>("Star3", win) };
-        return win.gameObject;
     }
 
     static GameObject ShowTarget(PopupController controller, string name, GameObject targetIcon)

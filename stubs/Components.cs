@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -14,11 +15,7 @@ namespace UnityEngine
         [NonSerialized] Transform parentTransform;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public void SetParent(Transform newParent)
         {
@@ -107,7 +104,7 @@ namespace UnityEngine
 
     public enum RigidbodyType2D
     {
-        Dynamic, Kinematic, Static
+        Dynamic, Static
     }
 
     /// <summary>Holds the body's settings; there is no physics here.</summary>
@@ -180,5 +177,6 @@ namespace UnityEngine.UI
     public class Button : Behaviour
     {
         public bool interactable = true;
+        public UnityEvent onClick = new UnityEvent();
     }
 }

@@ -217,11 +217,7 @@ namespace UnityEngine
         internal bool endOfFrame, done;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -231,7 +227,7 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForEndOfFrame : YieldInstruction
+    public class WaitForEndOfFrame
     {
     }
 

@@ -19,7 +19,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape
+        Escape
     }
 
     public static class Input
@@ -43,7 +43,7 @@ namespace UnityEngine
 
     public enum NetworkReachability
     {
-        NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork
+        NotReachable, ReachableViaLocalAreaNetwork
     }
 
     public static class Application

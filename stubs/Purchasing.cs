@@ -65,12 +65,12 @@ namespace UnityEngine.Purchasing
 
     public enum ProductType
     {
-        Consumable, NonConsumable, Subscription
+        Consumable, NonConsumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete, Pending
+        Complete
     }
 
     public enum InitializationFailureReason
@@ -80,7 +80,7 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+        PaymentDeclined
     }
 
     public class ProductDefinition

@@ -56,7 +56,7 @@ public class HomeAndAdsTests : GameTest
         Assert.True(Logged("putExtra(EXTRA_SUBJECT, Amazing Dots)"));
         Assert.Equal("SoundButton", Controller.main.sound.clip.name);
         RateAndShare.Rate();
-        Assert.True(Logged("OpenURL"));
+        Assert.True(Logged("OpenURL https://play.google.com/store/apps/details?id="));
     }
 
     [Fact]

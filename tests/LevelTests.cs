@@ -76,12 +76,13 @@ public class LevelTests : GameTest
     {
         Load("Gameplay");
         MapController.serialMap = 2;
+        GameController played = GameController.main;
         Open<PopupRestartLevel>(PopupName.RestartLevel, PopupController.ActivePopupRestartLevel).UserLife();
         Engine.StepSeconds(0.5f);
         Assert.True(PopupController.IsPopupShowNextTargetActive());
         Assert.Equal(8, GameObjectBundle.map.targetCage);
         Engine.StepSeconds(2);
-        Assert.True(GameController.main);
+        Assert.NotSame(played, GameController.main);
 
         DataController.main.live = 0;
         PopupRestartLevel restart = Open<PopupRestartLevel>(PopupName.RestartLevel, PopupController.ActivePopupRestartLevel);
@@ -103,12 +104,13 @@ public class LevelTests : GameTest
     {
         Load("Gameplay");
         MapController.serialMap = 2;
+        GameController played = GameController.main;
         PopupButton win = Open<PopupButton>(PopupName.Win, PopupController.ActivePopupWin);
         win.Next();
         Engine.StepSeconds(0.5f);
         Assert.Equal("LEVEL 3", Popup(PopupName.ShowNextTarGet).GetComponent<PopupShowTarget>().textSerialMap.text);
         Engine.StepSeconds(2);
-        Assert.True(GameController.main);
+        Assert.NotSame(played, GameController.main);
 
         Open<PopupButton>(PopupName.Win, PopupController.ActivePopupWin).Next();
         Assert.Null(GameObjectBundle.map);

@@ -22,7 +22,10 @@ public class MapTests : GameTest
     {
         DataController.main.mapInfo = "31";
         DataController.main.luckyWheel = 2;
-        Load("MapChooseBeach");
+        GameObject.Find("Play").GetComponent<Button>().onClick.Invoke();
+        Engine.Step(2);
+        Assert.True(Logged("Scene loaded: MapChooseBeach"));
+        Assert.True(MapController.main);
         MapController map = MapController.main;
         DataController.main.UpdateDiamond(7);
         Engine.StepSeconds(0.2f);
@@ -85,17 +88,6 @@ public class MapTests : GameTest
         TapLevel(1);
         Assert.Equal("Map locked", Dialog.main.text.text);
         Assert.False(target.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void WithNoLivesALevelOpensTheOutOfLivesPopup()
-    {
-        DataController.main.live = 0;
-        DataController.main.SaveLive();
-        Load("MapChooseBeach");
-        TapLevel(0);
-        Assert.True(Popup(PopupName.OutOfLive).activeSelf);
-        Assert.False(Popup(PopupName.ShowTarget).activeSelf);
     }
 
     [Fact]

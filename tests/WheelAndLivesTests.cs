@@ -91,6 +91,8 @@ public class WheelAndLivesTests : GameTest
         Load("MapChooseBeach");
         TapLevel(0);
         PopupOutOfLife outOfLife = Popup(PopupName.OutOfLive).GetComponent<PopupOutOfLife>();
+        Assert.True(outOfLife.gameObject.activeSelf);
+        Assert.False(Popup(PopupName.ShowTarget).activeSelf);
         Assert.Matches("^(10:00|09:59)$", outOfLife.timeNextLife.text);
 
         outOfLife.WatchVideo();
