@@ -78,13 +78,14 @@ public class Ads : MonoBehaviour
 
         {
 
-            // Destroy removes only this component and takes effect at the end of the frame, so the
-            // lines below still run on a duplicate.
+            // Destroy removes only this component and takes effect at the end of the frame, so a
+            // duplicate returns before the lines below can rebind the SDK callbacks to it.
             if (main != this)
 
             {
 
                 Destroy(this);
+                return;
             }
         }
         else
@@ -232,8 +233,10 @@ public class Ads : MonoBehaviour
         // isRewardReady takes no id, unlike the interstitial check.
         if (Polymer.PolyBaseApi.isRewardReady())
         {
+            // Plays a reward ad but keeps only a close action; a reward action left by an earlier
+            // video is cleared.
+            onVideoRewarded = null;
             Polymer.PolyBaseApi.showRewardAd(idVideo);
-            // Plays a reward ad but keeps only a close action; no reward action is set.
             onVideoClose = onIntersClose;
             onShowAds = true;
             return true;
@@ -290,6 +293,7 @@ public class Ads : MonoBehaviour
     {
         // Shows without a readiness check or a reward action; a reward still sends the analytics
         // event.
+        onVideoRewarded = null;
         Polymer.PolyBaseApi.showRewardAd(idVideo);
     }
 

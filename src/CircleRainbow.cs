@@ -74,7 +74,7 @@ public class CircleRainbow : MonoBehaviour
                               targetDot.transform.localScale = Vector2.zero;
                               targetDot.SetLineDot();
                               currentScaleMove = 1;
-                              omegaScale = Dot.PIDiv2;
+                              omegaScale = 0;
                               process++;
                         }
                         // Eases toward the target, which is read again every frame, so the ring

@@ -47,9 +47,8 @@ public class DotEffect : MonoBehaviour
                               omega -= 0.06f;
                               if (omega <= 0)
                               {
-                                    // SetNone restores rootScale, but the two lines below still
-                                    // write one more scaled frame this tick.
                                     SetNone();
+                                    break;
                               }
                               distanceA = 0.2f * Handle.OscillateConsecutive(omega);
                               scale.y = scale.x = rootScale.x + distanceA;

@@ -13,7 +13,10 @@ public class Loading : MonoBehaviour
 
     void Start()
     {
-        Destroy(main);
+        if (main)
+        {
+            Destroy(main.gameObject);
+        }
         main = this;
         StartCoroutine(WaitForGameLoading());
         // Keeps the object and its coroutine alive while Home loads.

@@ -21,7 +21,14 @@ public class PopupOutOfLife : MonoBehaviour
 
 	public void WatchVideo()
 	{
-		MapController.main.WachVideo();
+        if(MapController.main)
+        {
+            MapController.main.WachVideo();
+        }
+        else
+        {
+            Controller.ShowRewardVideo(DataController.main.Add1Live);
+        }
 	}
 
 	public void BuyFullLive()

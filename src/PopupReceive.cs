@@ -20,7 +20,7 @@ public class PopupReceive : MonoBehaviour
         {
             // Set before the video is shown, so repeated taps cannot queue a second reward.
             got2diamond = true;
-            Controller.ShowRewardVideo(DataController.main.AddOneDiamond);
+            Controller.ShowRewardVideo(() => DataController.main.UpdateDiamond(2));
             PopupController.main.EscapePopup();
         }
     }

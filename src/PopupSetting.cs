@@ -46,8 +46,7 @@ public class PopupSetting : MonoBehaviour
         {
             PlayerPrefs.DeleteKey("SoundOff");
             sound.sprite = spriteSoundOn;
-            // Controller.main can be absent, so the sound switch is guarded; the music switch
-            // further down has no such guard.
+            // Controller.main can be absent, so the sound and music switches are guarded.
             if (Controller.main)
             {
                 Controller.main.SwitchSound(true);
@@ -71,15 +70,21 @@ public class PopupSetting : MonoBehaviour
         {
             PlayerPrefs.DeleteKey("MusicOff");
             music.sprite = spriteMusicOn;
-            Controller.main.SwitchMusic(true);
+            if (Controller.main)
+            {
+                Controller.main.SwitchMusic(true);
+            }
         }
         else
         {
             PlayerPrefs.SetString("MusicOff", string.Empty);
             music.sprite = spriteMusicOff;
-            Controller.main.SwitchMusic(false);
-            // Turning music off goes through both SwitchMusic(false) and TurnOffMusic.
-            Controller.main.TurnOffMusic();
+            if (Controller.main)
+            {
+                Controller.main.SwitchMusic(false);
+                // Turning music off goes through both SwitchMusic(false) and TurnOffMusic.
+                Controller.main.TurnOffMusic();
+            }
         }
         music.SetNativeSize();
     }

@@ -102,17 +102,16 @@ public class Slider : MonoBehaviour
                         i.localPosition += speed;
                   }
             }
-            // mouseButton is also used as the index into slidersTransform, so the array needs at
-            // least mouseButton+1 entries.
-            if (slidersTransform[mouseButton].localPosition.y < min)
+            // The first listed transform stands for the range check.
+            if (slidersTransform[0].localPosition.y < min)
             {
                   // Outside the range, the speed is pulled back toward the edge; inside it, it
                   // decays by percentSpeed1 each frame: 10 becomes 9, then 8.1.
-                  speed.y = (speed.y + min - slidersTransform[mouseButton].localPosition.y) * percentSpeed2;
+                  speed.y = (speed.y + min - slidersTransform[0].localPosition.y) * percentSpeed2;
             }
-            else if (slidersTransform[mouseButton].localPosition.y > max)
+            else if (slidersTransform[0].localPosition.y > max)
             {
-                  speed.y = (speed.y + max - slidersTransform[mouseButton].localPosition.y) * percentSpeed2;
+                  speed.y = (speed.y + max - slidersTransform[0].localPosition.y) * percentSpeed2;
             }
             else
             {

@@ -16,7 +16,7 @@ public class SmoothAppear : MonoBehaviour
       float startShowTime;
       Vector4 color;
 
-      private void Start()
+      private void Awake()
       {
             if (!render)
             {
@@ -45,8 +45,7 @@ public class SmoothAppear : MonoBehaviour
                   }
                   else
                   {
-                        // The fade out also steps by speedShowUp; speedHide is not read.
-                        color.w -= speedShowUp;
+                        color.w -= speedHide;
                         if (color.w <= 0)
                         {
                               color.w = 0;

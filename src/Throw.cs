@@ -7,18 +7,29 @@ using UnityEngine;
 /// </summary>
 public class Throw : MonoBehaviour
 {
+      IEnumerator running;
+      Vector2 startScale;
+      Vector2 startPosition;
 
       public void Enable()
       {
-            // The coroutine passed to StopCoroutine here is a new instance, not the one already
-            // running.
-            StopCoroutine(Running());
-            StartCoroutine(Running());
+            // A throw still running is stopped, and the new one keeps its start, not the shrunken
+            // scale and moved position it has reached.
+            if (running != null)
+            {
+                  StopCoroutine(running);
+            }
+            else
+            {
+                  startScale = transform.localScale;
+                  startPosition = transform.localPosition;
+            }
+            running = Running();
+            StartCoroutine(running);
       }
       IEnumerator Running()
       {
-            Vector2 scale = transform.localScale;
-            Vector2 startPosition = transform.localPosition;
+            Vector2 scale = startScale;
             Rigidbody2D rig = GetComponent<Rigidbody2D>();
             rig.bodyType = RigidbodyType2D.Dynamic;
             rig.velocity = new Vector2(40, 120);
@@ -35,5 +46,6 @@ public class Throw : MonoBehaviour
             transform.localPosition = startPosition;
             transform.localRotation = Quaternion.Euler(Vector3.zero);
             rig.bodyType = RigidbodyType2D.Static;
+            running = null;
       }
 }

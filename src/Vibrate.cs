@@ -25,8 +25,7 @@ public class Vibrate : MonoBehaviour
 
       private void OnEnable()
       {
-            // currentTime is set here, but the repeat count is taken from times, which goes down
-            // and is not restored on enable.
+            // The repeat count starts again from times on each enable.
             currentTime = times;
             currentBorder = border;
             omega = 0.5f;
@@ -48,12 +47,12 @@ public class Vibrate : MonoBehaviour
                         vibring = false;
                   }
             }
-            else if (times > 0)
+            else if (currentTime > 0)
             {
                   countTime += Time.deltaTime;
                   if(countTime >= distanceTime)
                   {
-                        times--;
+                        currentTime--;
                         currentBorder = border;
                         omega = 0.5f;
                         vibring = true;

@@ -75,10 +75,8 @@ public class ZoomAppear : MonoBehaviour
             }
             else if (disappear)
             {
-                  // x and y are crossed on the way out, so non-square targets swap axes while
-                  // disappearing.
-                  scale.y = targetScale.x - border.x * Handle.OscillateConsecutive(omega.x);
-                  scale.x = targetScale.y - border.y * Handle.OscillateConsecutive(omega.y);
+                  scale.x = targetScale.x - border.x * Handle.OscillateConsecutive(omega.x);
+                  scale.y = targetScale.y - border.y * Handle.OscillateConsecutive(omega.y);
                   omega -= omegaSpeed;
 
                   transform.localScale = scale;

@@ -10,9 +10,20 @@ public class ZoomEffect : MonoBehaviour, IPointerExitHandler, IPointerEnterHandl
 {
       public bool enable;
       public bool automatic;
+      Vector3 startScale;
 
-      void Start()
+      void Awake()
       {
+            startScale = transform.localScale;
+      }
+
+      /// <summary>
+      /// Deactivating stops the pulse midway, so each enable starts it again from the start scale.
+      /// </summary>
+      void OnEnable()
+      {
+            StopAllCoroutines();
+            transform.localScale = startScale;
             StartCoroutine(Effect());
       }
 
@@ -24,8 +35,7 @@ public class ZoomEffect : MonoBehaviour, IPointerExitHandler, IPointerEnterHandl
             {
                   if (enable)
                   {
-                        // The base is whatever the scale is when a pulse begins, so an interrupted
-                        // pulse moves up from a larger base.
+                        // The base is whatever the scale is when a pulse begins.
                         float minScale = transform.localScale.x;
                         float maxScale = minScale + 0.1f;
                         Vector2 currentScale = new Vector2(minScale, minScale);

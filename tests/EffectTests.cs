@@ -74,6 +74,12 @@ public class EffectTests : GameTest
             largest = Mathf.Clamp(ring.transform.localScale.x, largest, 2);
         }
         Assert.InRange(largest, 1.01f, 1.1f);
+        while (!dot.isLineDot)
+        {
+            Engine.Step();
+        }
+        Engine.Step();
+        Assert.True(ring.transform.localScale.x > 0.9f);
         Engine.StepSeconds(2);
         Assert.False(ring);
         Assert.True(dot.isLineDot);
@@ -133,6 +139,8 @@ public class EffectTests : GameTest
         Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
         Assert.Equal(120, body.velocity.y);
         thrown.transform.localPosition = new Vector3(5, 5, 0);
+        Engine.StepSeconds(0.2f);
+        thrown.Enable();
         Engine.StepSeconds(0.6f);
         Assert.Equal(0, thrown.transform.localScale.x);
         Assert.Equal(new Vector3(1, 2, 0), thrown.transform.localPosition);
@@ -162,8 +170,11 @@ public class EffectTests : GameTest
         Engine.Step(13);
         Assert.InRange(ocillate.transform.localPosition.x, 3.9f, 4);
         Engine.StepSeconds(1);
-        Assert.Equal(0, vibrate.times);
         Assert.Equal(0, vibrate.transform.localRotation.eulerAngles.z);
+        vibrate.gameObject.SetActive(false);
+        vibrate.gameObject.SetActive(true);
+        Engine.Step(18);
+        Assert.NotEqual(0, vibrate.transform.localRotation.eulerAngles.z);
     }
 
     [Fact]
@@ -175,10 +186,10 @@ public class EffectTests : GameTest
         {
             appear = Make<SmoothAppear>("Appear");
             appear.speedShowUp = 0.1f;
+            appear.speedHide = 0.05f;
             appear.timeShow = 0.5f;
             appear.destroyWentHide = true;
             appear.gameObject.AddComponent<SpriteRenderer>();
-            appear.render = appear.GetComponent<SpriteRenderer>();
             pulse = Make<ZoomEffect>("Pulse");
         });
         Engine.Step(5);
@@ -189,6 +200,10 @@ public class EffectTests : GameTest
         Assert.False(appear);
 
         pulse.OnPointerEnter(new PointerEventData());
+        Engine.StepSeconds(0.5f);
+        pulse.gameObject.SetActive(false);
+        pulse.gameObject.SetActive(true);
+        Assert.Equal(1, pulse.transform.localScale.x, 2);
         Engine.StepSeconds(2);
         Assert.Equal(1.1f, pulse.transform.localScale.x, 3);
         pulse.OnPointerExit(new PointerEventData());

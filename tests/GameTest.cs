@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         PopupLuckyWheel.popupReceiverActive = false;
+        MapController.main = null;
         Scenes.Register();
         Load("Loading");
         Engine.StepSeconds(0.1f);

@@ -78,7 +78,12 @@ public class HomeAndAdsTests : GameTest
         WatchVideo();
         Assert.Equal(1, rewards);
         Assert.Equal(1, closes);
-        Assert.Equal(3, Engine.log.FindAll(l => l == "Analytics event: Reward_video_rewarded").Count);
+
+        Load("Loading");
+        Assert.True(Ads.main.ShowRewardBasedVideo(() => rewards++));
+        WatchVideo();
+        Assert.Equal(2, rewards);
+        Assert.Equal(4, Engine.log.FindAll(l => l == "Analytics event: Reward_video_rewarded").Count);
 
         Polymer.PolyBaseApi.rewardReady = false;
         Assert.False(Ads.main.ShowRewardBasedVideo(() => rewards++));

@@ -66,6 +66,9 @@ public class LevelTests : GameTest
         fail.Retry();
         Engine.StepSeconds(0.5f);
         Assert.True(Popup(PopupName.OutOfLive).activeSelf);
+        Popup(PopupName.OutOfLive).GetComponent<PopupOutOfLife>().WatchVideo();
+        WatchVideo();
+        Assert.Equal(1, DataController.main.live);
         fail.Escape();
         Engine.Step(2);
         Assert.True(MapController.main);

@@ -61,6 +61,8 @@ public class MapTests : GameTest
         float scrolled = camera.localPosition.y;
         Assert.True(scrolled > 3);
         Assert.True(MapController.main.lineMap.currentCountUnit > 0);
+        MapController.main.mouseButton = 1;
+        Engine.Step();
 
         MapController.main.SavePosition();
         Load("Home");

@@ -66,6 +66,11 @@ public class PopupTests : GameTest
         Assert.True(Controller.main.music.isPlaying);
         Controller.main.SoundButton();
         Assert.Equal("SoundButton", Controller.main.sound.clip.name);
+
+        Controller.main = null;
+        setting.SwitchMusic();
+        Assert.Equal("MusicOff", setting.music.sprite.name);
+        Assert.False(PopupSetting.CheckMusic());
     }
 
     [Fact]

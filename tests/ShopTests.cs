@@ -135,12 +135,12 @@ public class ShopTests : GameTest
         receive.Get2Diamond();
         receive.Get1LuckyWheel();
         WatchVideo();
-        Assert.Equal(1, DataController.main.diamond);
+        Assert.Equal(2, DataController.main.diamond);
         Assert.Equal(1, DataController.main.luckyWheel);
         Engine.StepSeconds(0.5f);
 
         Open<PopupReceive>(PopupName.Receive1, PopupController.ActivePopupReceive1).Get2Diamond();
         WatchVideo();
-        Assert.Equal(2, DataController.main.diamond);
+        Assert.Equal(4, DataController.main.diamond);
     }
 }
