@@ -74,10 +74,11 @@ public class EffectTests : GameTest
             largest = Mathf.Clamp(ring.transform.localScale.x, largest, 2);
         }
         Assert.InRange(largest, 1.01f, 1.1f);
-        while (!dot.isLineDot)
+        for (int i = 0; i < 20 && !dot.isLineDot; i++)
         {
             Engine.Step();
         }
+        Assert.True(dot.isLineDot);
         Engine.Step();
         Assert.True(ring.transform.localScale.x > 0.9f);
         Engine.StepSeconds(2);
