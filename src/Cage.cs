@@ -17,7 +17,7 @@ public class Cage : MonoBehaviour
       float rotateSpeed;
       float speedFall;
       byte countTimeChange;
-      byte counTimeVibrate;
+      byte countTimeVibrate;
       Vector2 position;
       public static float force;
 
@@ -55,12 +55,12 @@ public class Cage : MonoBehaviour
                   }
                   else if (++countTimeChange > 1)
                   {
-                        if (++counTimeVibrate > 3)
+                        if (++countTimeVibrate > 3)
                         {
                               if (isIce)
                               {
                                     transform.localRotation = Quaternion.Euler(Vector3.zero);
-                                    counTimeVibrate = 0;
+                                    countTimeVibrate = 0;
                                     crash = false;
                               }
                               else

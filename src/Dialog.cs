@@ -61,26 +61,26 @@ public class Dialog : MonoBehaviour
 
         Vector4 colorText = text.color;
         Vector4 colorRender = render.color;
-        float idensity = 0;
+        float intensity = 0;
         colorText.w = 0;
         colorRender.w = 0;
-        while (idensity <= 1)
+        while (intensity <= 1)
         {
             yield return new WaitForSeconds(Time.fixedDeltaTime);
-            idensity += speed;
-            colorText.w = alphaText * idensity;
-            colorRender.w = alphaBackground * idensity;
+            intensity += speed;
+            colorText.w = alphaText * intensity;
+            colorRender.w = alphaBackground * intensity;
             text.color = colorText;
             render.color = colorRender;
         }
         // The toast stays up 1 s plus 0.1 s per char.
         yield return new WaitForSeconds(text.text.Length * 0.1f + 1);
-        while (idensity >= 0)
+        while (intensity >= 0)
         {
             yield return new WaitForSeconds(Time.fixedDeltaTime);
-            idensity -= speed;
-            colorText.w = alphaText * idensity;
-            colorRender.w = alphaBackground * idensity;
+            intensity -= speed;
+            colorText.w = alphaText * intensity;
+            colorRender.w = alphaBackground * intensity;
             text.color = colorText;
             render.color = colorRender;
         }

@@ -159,20 +159,20 @@ public class MapController : Slider
 
     /// <summary>
     /// Places each button on the scrolled path and picks its level number. The board length grows
-    /// with currentCountUnit, and urge is that length rounded down to a whole cycle of 330 points
-    /// (15 buttons x 22).
+    /// with currentCountUnit, and cycleStart is that length rounded down to a whole cycle of 330
+    /// points (15 buttons x 22).
     /// </summary>
     public void UpdatePositionButton()
     {
-        // Example: if lengthBoard is 700, then k = 2, urge = 660, and button 0 first gets 660; 660
-        // < 700, so it is pushed on to 990, which gives level 990/22+1 = 46 and path index 290.
+        // Example: if lengthBoard is 700, then k = 2, cycleStart = 660, and button 0 first gets 660;
+        // 660 < 700, so it is pushed on to 990, which gives level 990/22+1 = 46 and path index 290.
         int lengthBoard = (lineMap.Length + lineMap.LengthLine * 2) * 2 * lineMap.currentCountUnit;
         int k = lengthBoard / (unitDistanceMap * buttonTfm.Length);
-        int urge = k * unitDistanceMap * buttonTfm.Length;
+        int cycleStart = k * unitDistanceMap * buttonTfm.Length;
 
         for (int i = 0, lengthPosition; i < buttonTfm.Length; i++)
         {
-            lengthPosition = i * unitDistanceMap + urge;
+            lengthPosition = i * unitDistanceMap + cycleStart;
             // Keeps every button at or past the board length, so the lengthPosition - lengthBoard
             // index below is never negative.
             if (lengthPosition < lengthBoard)
@@ -509,11 +509,11 @@ public class MapController : Slider
         keySave = "SlideMap";
         if (PlayerPrefs.HasKey(keySave))
         {
-            Vector3 urgePosition = new Vector3(0, PlayerPrefs.GetFloat(keySave),0);
-            urgePosition.y -= slidersTransform[0].localPosition.y;
+            Vector3 shift = new Vector3(0, PlayerPrefs.GetFloat(keySave),0);
+            shift.y -= slidersTransform[0].localPosition.y;
             foreach (var item in slidersTransform)
             {
-                item.localPosition += urgePosition;
+                item.localPosition += shift;
             }
             lineMap.MoveUp(PlayerPrefs.GetInt("CurrentCount"));
         }

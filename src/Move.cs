@@ -13,7 +13,7 @@ public class Move : MonoBehaviour
       Vector3 currentPosition;
       public bool moving;
       public bool reverse;
-      bool opposive;
+      bool returning;
 
       private void Awake()
       {
@@ -27,7 +27,7 @@ public class Move : MonoBehaviour
             // Every enable restarts the motion from the configured speed.
             currentSpeed = speed;
             moving = true;
-            opposive = false;
+            returning = false;
       }
 
       // Update is called once per frame
@@ -63,7 +63,7 @@ public class Move : MonoBehaviour
                         {
                               moving = true;
                         }
-                        else if (opposive)
+                        else if (returning)
                         {
                               currentPosition = transform.localPosition;
                               currentPosition.y = startPosition.y;
@@ -90,7 +90,7 @@ public class Move : MonoBehaviour
                   {
                         moving = true;
                   }
-                  else if (opposive)
+                  else if (returning)
                   {
                         currentPosition = transform.localPosition;
                         currentPosition.y = startPosition.y;
@@ -108,9 +108,9 @@ public class Move : MonoBehaviour
       /// </summary>
       public void ReverseY()
       {
-            if (!moving && !opposive)
+            if (!moving && !returning)
             {
-                  opposive = moving = true;
+                  returning = moving = true;
                   speed.y = -speed.y;
                   currentSpeed.y = speed.y;
                   force.y = -force.y;

@@ -226,12 +226,12 @@ public class PopupLuckyWheel : MonoBehaviour
         {
             if(!Ads.main.ShowRewardBasedVideo(new EventAds(luckyWheel.Spin)))
             {
-                WaitLoading.ReshowRewardVideo(new Event(ReshowVieoSpin));
+                WaitLoading.ReshowRewardVideo(new Event(ReshowVideoSpin));
             }
         }
     }
 
-    void ReshowVieoSpin()
+    void ReshowVideoSpin()
     {
         Ads.main.ShowRewardBasedVideo(new EventAds(luckyWheel.Spin));
     }

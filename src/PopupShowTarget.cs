@@ -34,7 +34,7 @@ public class PopupShowTarget : MonoBehaviour
         // entries.
         textTargetScore.text = ((int)GameObjectBundle.map.scoresOfStar[2]).ToString();
         FindTarget(GameObjectBundle.map);
-        SoftTarget();
+        PlaceTargets();
         textSerialMap.text = "LEVEL " + MapController.serialMap;
     }
 
@@ -115,16 +115,16 @@ public class PopupShowTarget : MonoBehaviour
     /// Spaces icons 100 units apart, centred on zero; for example, 3 icons give x = -100, 0 and
     /// 100.
     /// </summary>
-    private void SoftTarget()
+    private void PlaceTargets()
     {
-        Vector2 tempV2;
+        Vector2 position;
         float width = 100;
         float move = (countTargetObject - 1) * width / 2;
         for (int i = 0; i < countTargetObject; i++)
         {
-            tempV2.y = targetObject[i].transform.localPosition.y;
-            tempV2.x = width * i - move;
-            targetObject[i].transform.localPosition = tempV2;
+            position.y = targetObject[i].transform.localPosition.y;
+            position.x = width * i - move;
+            targetObject[i].transform.localPosition = position;
         }
     }
 

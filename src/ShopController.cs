@@ -166,13 +166,13 @@ public class ShopController : MonoBehaviour
 
     public void RewardVideoButton()
     {
-        if (!Ads.main.ShowRewardBasedVideo(RewardDiamon))
+        if (!Ads.main.ShowRewardBasedVideo(RewardDiamond))
         {
             WaitLoading.ReshowRewardVideo(RewardVideoButton);
         }
     }
 
-    void RewardDiamon()
+    void RewardDiamond()
     {
         Analitics.SendEvent("Free_gem");
         Analitics.SendEvent("Shop_free_gem");

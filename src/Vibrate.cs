@@ -16,7 +16,7 @@ public class Vibrate : MonoBehaviour
       float omega;
       float startAngle;
       float countTime;
-      bool vibring;
+      bool vibrating;
 
       private void Start()
       {
@@ -29,12 +29,12 @@ public class Vibrate : MonoBehaviour
             currentTime = times;
             currentBorder = border;
             omega = 0.5f;
-            vibring = true;
+            vibrating = true;
       }
 
       private void Update()
       {
-            if(vibring)
+            if(vibrating)
             {
                   // Centres the swing on startAngle by taking off half the amplitude.
                   transform.localRotation = Quaternion.Euler(0, 0, startAngle - currentBorder * 0.5f + currentBorder * Handle.OscillateConsecutive(omega));
@@ -44,7 +44,7 @@ public class Vibrate : MonoBehaviour
                   {
                         transform.localRotation = Quaternion.Euler(0, 0, startAngle);
                         countTime = 0;
-                        vibring = false;
+                        vibrating = false;
                   }
             }
             else if (currentTime > 0)
@@ -55,7 +55,7 @@ public class Vibrate : MonoBehaviour
                         currentTime--;
                         currentBorder = border;
                         omega = 0.5f;
-                        vibring = true;
+                        vibrating = true;
                   }
             }
       }

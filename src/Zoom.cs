@@ -12,7 +12,7 @@ public class Zoom : MonoBehaviour
       Vector2 scale;
       public bool moving;
       public bool reverse;
-      bool opposive;
+      bool returning;
 
       private void Awake()
       {
@@ -25,7 +25,7 @@ public class Zoom : MonoBehaviour
       {
             currentSpeed = speed;
             moving = true;
-            opposive = false;
+            returning = false;
       }
 
       // Update is called once per frame
@@ -61,7 +61,7 @@ public class Zoom : MonoBehaviour
                         {
                               moving = true;
                         }
-                        else if (opposive)
+                        else if (returning)
                         {
                               scale.x = scale.y = startScale;
                               transform.localScale = scale;
@@ -86,7 +86,7 @@ public class Zoom : MonoBehaviour
                   {
                         moving = true;
                   }
-                  else if (opposive)
+                  else if (returning)
                   {
                         scale.x = scale.y = startScale;
                         transform.localScale = scale;
@@ -102,9 +102,9 @@ public class Zoom : MonoBehaviour
       /// </summary>
       public void Reverse()
       {
-            if (!moving && !opposive)
+            if (!moving && !returning)
             {
-                  opposive = moving = true;
+                  returning = moving = true;
                   speed = -speed;
                   currentSpeed = speed;
                   force = -force;
