@@ -115,7 +115,7 @@ public class DataController : MonoBehaviour
     {
         if (diamond + change < 0)
         {
-            PopupController.ActivePopupOutOfDiamon();
+            PopupController.ActivePopupOutOfDiamond();
             return false;
         }
         diamond += change;

@@ -157,7 +157,7 @@ public class PopupController : MonoBehaviour
         ActivePopup(main.popups[1]);
     }
 
-    public static void ActivePopupOutOfDiamon()
+    public static void ActivePopupOutOfDiamond()
     {
         ActivePopup(main.popups[2]);
     }
@@ -259,12 +259,12 @@ public class PopupController : MonoBehaviour
         return false;
     }
 
-    public static void ActivePopupLevelFaiL()
+    public static void ActivePopupLevelFail()
     {
         ActivePopup(main.popups[15]);
     }
 
-    public static bool IsPopupLevelFaiLActive()
+    public static bool IsPopupLevelFailActive()
     {
         if (currentActive && main.popups[15] == currentActive)
         {

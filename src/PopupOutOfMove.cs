@@ -89,6 +89,6 @@ public class PopupOutOfMove : MonoBehaviour
 
     public void Escape()
     {
-        PopupController.ActivePopupLevelFaiL();
+        PopupController.ActivePopupLevelFail();
     }
 }

@@ -11,7 +11,7 @@ public class LevelTests : GameTest
         Assert.Equal("(29)", outOfMove.textCountDown.text);
         Engine.StepSeconds(30);
         Assert.Equal("(0)", outOfMove.textCountDown.text);
-        Assert.True(PopupController.IsPopupLevelFaiLActive());
+        Assert.True(PopupController.IsPopupLevelFailActive());
     }
 
     [Fact]
@@ -48,7 +48,7 @@ public class LevelTests : GameTest
         Engine.StepSeconds(0.5f);
         GameController played = GameController.main;
 
-        Open<LevelFail>(PopupName.LevelFail, PopupController.ActivePopupLevelFaiL).Retry();
+        Open<LevelFail>(PopupName.LevelFail, PopupController.ActivePopupLevelFail).Retry();
         Engine.StepSeconds(0.5f);
         Assert.True(PopupController.IsPopupShowNextTargetActive());
         Assert.Equal("LEVEL 1", Popup(PopupName.ShowNextTarGet).GetComponent<PopupShowTarget>().textSerialMap.text);
@@ -62,7 +62,7 @@ public class LevelTests : GameTest
     {
         Load("Gameplay");
         DataController.main.live = 0;
-        LevelFail fail = Open<LevelFail>(PopupName.LevelFail, PopupController.ActivePopupLevelFaiL);
+        LevelFail fail = Open<LevelFail>(PopupName.LevelFail, PopupController.ActivePopupLevelFail);
         fail.Retry();
         Engine.StepSeconds(0.5f);
         Assert.True(Popup(PopupName.OutOfLive).activeSelf);
