@@ -137,7 +137,7 @@ public class Ads : MonoBehaviour
             // The cancel event shares the exit handler.
             UPSDK.UPExitAdOnCancelCallback = actionForSdkExitAdOnExit;
 
-            string result = PolyBaseApi.initPolyAdSDK(0);
+            PolyBaseApi.initPolyAdSDK(0);
             PolyBaseApi.runCallbackAfterAppFocus(true);
             PolyBaseApi.showBannerAdAtBottom(idBanner);
         }

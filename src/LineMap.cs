@@ -171,7 +171,7 @@ public class LineMap : MonoBehaviour
 
             fixedStep += stepStraight;
 
-            var p = positionsLine[i] = Handle.PositionStraightLine(fixedStep, positionL1, positionL2);
+            positionsLine[i] = Handle.PositionStraightLine(fixedStep, positionL1, positionL2);
 
             // The shadow sits 0.05 below each point with the same x.
             shadowsLine[i].y = positionsLine[i].y - 0.05f;
@@ -190,7 +190,7 @@ public class LineMap : MonoBehaviour
 
         {
 
-            var p = positionsLine[i] = Curve.GetPosition(position1, position2, position3, position4, fixedStep);
+            positionsLine[i] = Curve.GetPosition(position1, position2, position3, position4, fixedStep);
 
             shadowsLine[i].y = positionsLine[i].y - 0.05f;
 
@@ -269,7 +269,7 @@ public class LineMap : MonoBehaviour
 
 
 
-                var p = positionsLine[i] = Handle.PositionStraightLine(fixedStep, positionL1, positionL2);
+                positionsLine[i] = Handle.PositionStraightLine(fixedStep, positionL1, positionL2);
 
                 shadowsLine[i].y = positionsLine[i].y - 0.05f;
 
@@ -291,7 +291,7 @@ public class LineMap : MonoBehaviour
 
             {
 
-                var p = positionsLine[i] = Curve.GetPosition(position1, position2, position3, position4, fixedStep);
+                positionsLine[i] = Curve.GetPosition(position1, position2, position3, position4, fixedStep);
 
                 shadowsLine[i].y = positionsLine[i].y - 0.05f;
 
@@ -343,7 +343,7 @@ public class LineMap : MonoBehaviour
 
             fixedStep += stepStraight;
 
-            var p = positionsLine[i] = Handle.PositionStraightLine(fixedStep, positionL1, positionL2);
+            positionsLine[i] = Handle.PositionStraightLine(fixedStep, positionL1, positionL2);
 
             shadowsLine[i].y = positionsLine[i].y - 0.05f;
 

@@ -26,7 +26,7 @@ public class PopupThemesController : MonoBehaviour
             Controller.themesName = "Beach";
             PlayerPrefs.SetString("Themes", Controller.themesName);
             Controller.OpenChooseScene();
-            GameObject themes = Instantiate(themesPrefabs[0]) as GameObject;
+            Instantiate(themesPrefabs[0]);
             escape.Escape();
         }
     }
@@ -38,7 +38,7 @@ public class PopupThemesController : MonoBehaviour
             Controller.themesName = "Candy";
             PlayerPrefs.SetString("Themes", Controller.themesName);
             Controller.OpenChooseScene();
-            GameObject themes = Instantiate(themesPrefabs[1]) as GameObject;
+            Instantiate(themesPrefabs[1]);
             escape.Escape();
         }
     }
@@ -50,7 +50,7 @@ public class PopupThemesController : MonoBehaviour
             Controller.themesName = "Farm";
             PlayerPrefs.SetString("Themes", Controller.themesName);
             Controller.OpenChooseScene();
-            GameObject themes = Instantiate(themesPrefabs[2]) as GameObject;
+            Instantiate(themesPrefabs[2]);
             escape.Escape();
         }
     }
@@ -62,7 +62,7 @@ public class PopupThemesController : MonoBehaviour
             Controller.themesName = "Galaxy";
             PlayerPrefs.SetString("Themes", Controller.themesName);
             Controller.OpenChooseScene();
-            GameObject themes = Instantiate(themesPrefabs[3]) as GameObject;
+            Instantiate(themesPrefabs[3]);
             escape.Escape();
         }
     }
@@ -74,7 +74,7 @@ public class PopupThemesController : MonoBehaviour
             Controller.themesName = "Garden";
             PlayerPrefs.SetString("Themes", Controller.themesName);
             Controller.OpenChooseScene();
-            GameObject themes = Instantiate(themesPrefabs[4]) as GameObject;
+            Instantiate(themesPrefabs[4]);
             escape.Escape();
         }
     }
@@ -86,7 +86,7 @@ public class PopupThemesController : MonoBehaviour
             Controller.themesName = "Ocean";
             PlayerPrefs.SetString("Themes", Controller.themesName);
             Controller.OpenChooseScene();
-            GameObject themes = Instantiate(themesPrefabs[5]) as GameObject;
+            Instantiate(themesPrefabs[5]);
             escape.Escape();
         }
     }
