@@ -36,7 +36,7 @@ public class Rate : MonoBehaviour
     public void Star1()
     {
         starTxt.text = "1 Star";
-        star1.color = new Vector4(1, 1, 1, 1);
+        star1.color = Vector4.one;
         star2.color = ColorController.main.colorDark;
         star3.color = ColorController.main.colorDark;
         star4.color = ColorController.main.colorDark;
@@ -50,8 +50,8 @@ public class Rate : MonoBehaviour
     public void Star2()
     {
         starTxt.text = "2 Star";
-        star1.color = new Vector4(1, 1, 1, 1);
-        star2.color = new Vector4(1, 1, 1, 1);
+        star1.color = Vector4.one;
+        star2.color = Vector4.one;
         star3.color = ColorController.main.colorDark;
         star4.color = ColorController.main.colorDark;
         star5.color = ColorController.main.colorDark;
@@ -64,9 +64,9 @@ public class Rate : MonoBehaviour
     public void Star3()
     {
         starTxt.text = "3 Star";
-        star1.color = new Vector4(1, 1, 1, 1);
-        star2.color = new Vector4(1, 1, 1, 1);
-        star3.color = new Vector4(1, 1, 1, 1);
+        star1.color = Vector4.one;
+        star2.color = Vector4.one;
+        star3.color = Vector4.one;
         star4.color = ColorController.main.colorDark;
         star5.color = ColorController.main.colorDark;
 
@@ -78,10 +78,10 @@ public class Rate : MonoBehaviour
     public void Star4()
     {
         starTxt.text = "4 Star";
-        star1.color = new Vector4(1, 1, 1, 1);
-        star2.color = new Vector4(1, 1, 1, 1);
-        star3.color = new Vector4(1, 1, 1, 1);
-        star4.color = new Vector4(1, 1, 1, 1);
+        star1.color = Vector4.one;
+        star2.color = Vector4.one;
+        star3.color = Vector4.one;
+        star4.color = Vector4.one;
         star5.color = ColorController.main.colorDark;
 
         star = 4;
@@ -91,11 +91,11 @@ public class Rate : MonoBehaviour
 
     public void Star5()
     {
-        star1.color = new Vector4(1, 1, 1, 1);
-        star2.color = new Vector4(1, 1, 1, 1);
-        star3.color = new Vector4(1, 1, 1, 1);
-        star4.color = new Vector4(1, 1, 1, 1);
-        star5.color = new Vector4(1, 1, 1, 1);
+        star1.color = Vector4.one;
+        star2.color = Vector4.one;
+        star3.color = Vector4.one;
+        star4.color = Vector4.one;
+        star5.color = Vector4.one;
 
         starTxt.text = "5 Star";
 
